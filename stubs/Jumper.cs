@@ -8,8 +8,14 @@ using UnityEngine;
 public class Jumper : MonoBehaviour
 {
     public string[] jumps;
+    float[][] figures;
     int jumpIndex;
     float clock;
+
+    void Start()
+    {
+        figures = Array.ConvertAll(jumps, jump => Array.ConvertAll(jump.Split(' ', StringSplitOptions.RemoveEmptyEntries), f => float.Parse(f, CultureInfo.InvariantCulture)));
+    }
 
     /// <summary>
     /// Two seconds at the top, one and a half each for the run-in and the flight, then landed; the
@@ -30,8 +36,7 @@ public class Jumper : MonoBehaviour
         JumperInterfaceInterface.showBigSuper = clock >= 5;
         JumperInterfaceInterface.resultReady = clock >= 5.5f;
 
-        string[] figures = jumps[jumpIndex % jumps.Length].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        float[] values = Array.ConvertAll(figures, f => float.Parse(f, CultureInfo.InvariantCulture));
+        float[] values = figures[jumpIndex % figures.Length];
         bool ready = JumperInterfaceInterface.resultReady;
         JumperInterfaceInterface.jumpLength = ready ? values[0] : 0;
         JumperInterfaceInterface.score = ready ? values[1] : 0;
