@@ -106,9 +106,10 @@ public class HighscoreFetcher : MonoBehaviour {
     public static void tryToPushScoreToLocalHighScore(Player player)
     {
         pushLocal(localPointsKey, player, player.getTotalScore());
-        if (player.getLongestLandedJump() > 0)
+        float longest = player.getLongestLandedJump();
+        if (longest > 0)
         {
-            pushLocal(localLengthsKey, player, player.getLongestLandedJump());
+            pushLocal(localLengthsKey, player, longest);
         }
     }
 
