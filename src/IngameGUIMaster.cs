@@ -94,9 +94,8 @@ public class IngameGUIMaster : MonoBehaviour {
             currPlayer = 0;
             PlayersInfo.AddPlayer(PlayersInfo.getPlayerName(currPlayer), PlayersInfo.getPlayerFlag(currPlayer), PlayersInfo.getPlayerTlf(currPlayer));
         }
-        int numOfPlayers = PlayersInfo.getNumberOfPlayers();
         // Sized after any default player is added, so it always has at least one slot.
-        highScorePlayers = new Future<string>[numOfPlayers];
+        highScorePlayers = new Future<string>[PlayersInfo.getNumberOfPlayers()];
         superScreenPlacement = super.GetComponent<EZScreenPlacement>();
         playerGame.playerName.Text = PlayersInfo.getPlayer(currPlayer).name;
         playerGameRound1.playerName.Text = PlayersInfo.getPlayer(currPlayer).name;
@@ -131,7 +130,7 @@ public class IngameGUIMaster : MonoBehaviour {
     {
         playerGame.meter1.Text = PlayersInfo.getPlayer(index).meters1 + "m";
         playerGame.score1.Text = PlayersInfo.getPlayer(index).score1 + "p";
-        playerGame.total.Text = (PlayersInfo.getPlayer(index).getTotalScore()) + "p";
+        playerGame.total.Text = PlayersInfo.getPlayer(index).getTotalScore() + "p";
         writeJudgeScore();
     }
 
@@ -155,7 +154,7 @@ public class IngameGUIMaster : MonoBehaviour {
             // Guards players added after Start, for whom the array has no slot.
             if (currPlayer < highScorePlayers.Length)
             {
-                highScorePlayers[currPlayer] = myExecutor.Submit<string>(new HighScoreSaveTask(PlayersInfo.getPlayer(currPlayer), JumperInterfaceInterface.EasyMode()));
+                highScorePlayers[currPlayer] = myExecutor.Submit(new HighScoreSaveTask(PlayersInfo.getPlayer(currPlayer), JumperInterfaceInterface.EasyMode()));
             }
             haveTriedPushingScore = true;
         }
@@ -304,10 +303,10 @@ public class IngameGUIMaster : MonoBehaviour {
             if (jumpCount != 1 && currPlayer == PlayersInfo.getNumberOfPlayers() - 1)
             {
                 turnOnEndGame();
-                if (international == false)
+                if (!international)
                 {
                     displayLotto = showLottoBanner;
-                    if (displayLotto == true)
+                    if (displayLotto)
                     {
                         oddsBombe.gameObject.SetActiveRecursively(false);
                         lotto.gameObject.SetActiveRecursively(true);
@@ -349,13 +348,13 @@ public class IngameGUIMaster : MonoBehaviour {
 
         // Round and player bookkeeping runs only on the frame the small panel first appears.
         bool currShowSuper = JumperInterfaceInterface.ShowSmallSuper();
-        if (JumperInterfaceInterface.ShowSmallSuper())
+        if (currShowSuper)
         {
             hasTurnedOnEndGame = false;
             endGame.SetActiveRecursively(false);
             windDisplay.SetActiveRecursively(true);
             haveTriedPushingScore = false;
-            if (currShowSuper && !lastShowSuper)
+            if (!lastShowSuper)
             {
                 scoreTop.Text = PlayersInfo.getTopLength() + "m";
                 if (firstTime)
