@@ -146,7 +146,7 @@ public class IngameGUIMaster : MonoBehaviour {
 
     private void pushScore()
     {
-        // Saves only after a second-round jump, and only once per jump; doGUIpdate clears the flag
+        // Saves only after a second-round jump, and only once per jump; doGUIUpdate clears the flag
         // for the next jumper.
         if (jumpCount != 1 && !haveTriedPushingScore)
         {
@@ -339,7 +339,7 @@ public class IngameGUIMaster : MonoBehaviour {
 
     private string lastState = string.Empty;
 
-    private void doGUIpdate()
+    private void doGUIUpdate()
     {
         tipsJump.SetActiveRecursively(JumperInterfaceInterface.IsReadyToJump());
         tipsLand.SetActiveRecursively(JumperInterfaceInterface.IsReadyToLand());
@@ -519,7 +519,7 @@ public class IngameGUIMaster : MonoBehaviour {
         }
         else
         {
-            doGUIpdate();
+            doGUIUpdate();
         }
 
 
