@@ -105,9 +105,6 @@ public class HighscoreManager : MonoBehaviour {
         {
             scoreFetcher.loadHighscoreData();
         }
-        if (scoreFetcher.doneFetching())
-        {
-        }
     }
 
     public void showAllTimeScores()
@@ -127,9 +124,6 @@ public class HighscoreManager : MonoBehaviour {
         {
             scoreFetcher.loadHighscoreData();
         }
-        if (scoreFetcher.doneFetching())
-        {
-        }
     }
 
     public void showDailyScores()
@@ -148,9 +142,6 @@ public class HighscoreManager : MonoBehaviour {
         if (scoreFetcher.wasError)
         {
             scoreFetcher.loadHighscoreData();
-        }
-        if (scoreFetcher.doneFetching())
-        {
         }
     }
 
@@ -244,7 +235,7 @@ public class HighscoreManager : MonoBehaviour {
                 playerScoreItem.playerName.Text = score.nick;
                 // placeOffset is 1 for the local list and 0 for fetched lists, e.g. local
                 // placement 0 is shown as "1.".
-                playerScoreItem.playerPlacement.Text = string.Empty + (score.placement + placeOffset) + ".";
+                playerScoreItem.playerPlacement.Text = (score.placement + placeOffset) + ".";
                 playerScoreItem.playerScore.Text = score.pointValue + pointName;
                 playerScoreItem.superFlag.isHidden = false;
                 int countryTry = 0;
