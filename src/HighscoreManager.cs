@@ -25,7 +25,6 @@ public class HighscoreManager : MonoBehaviour {
     /// </summary>
     private bool blockAllStuff = true;
     bool everDoneFetching = false;
-    bool doNotInterrupt =false;
     public Camera guiCam;
     public ScoreState scoreState;
     public AGCustomUIScrollList scrollList;
@@ -191,7 +190,6 @@ public class HighscoreManager : MonoBehaviour {
         loading.SetActiveRecursively(true);
         Debug.Log("adding stuff ");
         scoreFetcher = GetComponent<HighscoreFetcher>();
-        instaItems = new UIListItemContainer[100];
         // Lists longer than 100 entries show only their first 100, as publishScoreList skips
         // indexes past scrollList.Count.
         for (int i = 0; i < 100; i++)
@@ -213,7 +211,6 @@ public class HighscoreManager : MonoBehaviour {
         loading.SetActiveRecursively(false);
         blockAllStuff = false;
     }
-    UIListItemContainer[] instaItems;
 
     IEnumerator publishScoreList(List<ScoreItem> scores)
     {

@@ -210,8 +210,6 @@ public class IngameGUIMaster : MonoBehaviour {
         }
     }
 
-    bool lastSuperWithJudges = false;
-
     /// <summary>
     /// Sets one child per frame to spread the activation cost; the parent itself is included.
     /// </summary>
@@ -469,7 +467,6 @@ public class IngameGUIMaster : MonoBehaviour {
         topScore.SetActiveRecursively(currShowSuper);
         superJudge.SetActiveRecursively(currShowBigSuper);
 
-        lastSuperWithJudges = currShowBigSuper;
         lastShowSuper = currShowSuper;
     }
 
