@@ -335,8 +335,6 @@ public class IngameGUIMaster : MonoBehaviour {
         }
     }
 
-    private string lastState = string.Empty;
-
     private void doGUIUpdate()
     {
         tipsJump.SetActiveRecursively(JumperInterfaceInterface.IsReadyToJump());
